@@ -1,0 +1,7 @@
+namespace Obsalin
+{
+    public class EvdaVanUser
+    {
+        public EvdaVanUserData data { get; set; }
+    }
+}
