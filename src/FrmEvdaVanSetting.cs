@@ -46,6 +46,64 @@ namespace Obsalin
         private UILabel LblFilterPhoneInitial;
         private UIComboBox PhoneFormat;
 
+        private void InitializeComponent()
+        {
+            Tab1 = new UITabControl { Dock = DockStyle.Fill };
+            TabOptions = new TabPage();
+            TabFilters = new TabPage();
+            Tab1.TabPages.AddRange(new[] { TabOptions, TabFilters });
+            LblLogin = Put(TabOptions, new UILabel(), 10, 10, 300);
+            LblUsername = Put(TabOptions, new UILabel(), 10, 40);
+            Username = Put(TabOptions, new UITextBox(), 120, 40, 200);
+            LblPassword = Put(TabOptions, new UILabel(), 10, 70);
+            Password = Put(TabOptions, new UITextBox { UseSystemPasswordChar = true }, 120, 70, 200);
+            LblOptions = Put(TabOptions, new UILabel(), 10, 110, 300);
+            IsSaveOnlyHasPhone = Put(TabOptions, new UICheckBox(), 10, 140, 300);
+            LblInterval = Put(TabOptions, new UILabel(), 10, 180, 300);
+            LblIntervalList = Put(TabOptions, new UILabel(), 10, 210);
+            IntervalListMin = Put(TabOptions, new UITextBox(), 120, 210, 50);
+            uiLabel11 = Put(TabOptions, new UILabel { Text = "-" }, 175, 210, 15);
+            IntervalListMax = Put(TabOptions, new UITextBox(), 195, 210, 50);
+            LblSecond1 = Put(TabOptions, new UILabel(), 250, 210);
+            LblIntervalNextPage = Put(TabOptions, new UILabel(), 10, 240);
+            IntervalNextPageMin = Put(TabOptions, new UITextBox(), 120, 240, 50);
+            uiLabel7 = Put(TabOptions, new UILabel { Text = "-" }, 175, 240, 15);
+            IntervalNextPageMax = Put(TabOptions, new UITextBox(), 195, 240, 50);
+            LblSecond2 = Put(TabOptions, new UILabel(), 250, 240);
+            LblIntervalDetail = Put(TabOptions, new UILabel(), 10, 270);
+            IntervalDetailMin = Put(TabOptions, new UITextBox(), 120, 270, 50);
+            uiLabel1 = Put(TabOptions, new UILabel { Text = "-" }, 175, 270, 15);
+            IntervalDetailMax = Put(TabOptions, new UITextBox(), 195, 270, 50);
+            LblSecond3 = Put(TabOptions, new UILabel(), 250, 270);
+            BtnReset = Put(TabOptions, new UISymbolButton(), 10, 310, 120);
+            LblPhoneFormat = Put(TabFilters, new UILabel { Text = "Phone format" }, 10, 10);
+            PhoneFormat = Put(TabFilters, new UIComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, 120, 10, 200);
+            PhoneFormat.Items.AddRange(new object[] { "9999999999", "99999 99999", "+91 99999 99999" });
+            LblFilterPhoneInitial = Put(TabFilters, new UILabel { Text = "Phone initial" }, 10, 40);
+            FilterPhoneInitial = Put(TabFilters, new UITextBox(), 120, 40, 200);
+            FilterPhoneInitialInfo = Put(TabFilters, new UILabel(), 10, 70, 400);
+            LblFilterUrls = Put(TabFilters, new UILabel(), 10, 100, 300);
+            FilterUrls = Put(TabFilters, new UITextBox { Multiline = true }, 10, 130, 400);
+            FilterUrls.Height = 180;
+            Controls.Add(Tab1);
+            ClientSize = new System.Drawing.Size(440, 380);
+            Load += FrmEvdaVanSetting_Load;
+            PhoneFormat.SelectedIndexChanged += PhoneFormat_SelectedIndexChanged;
+            BtnReset.Click += BtnReset_Click;
+            IsSaveOnlyHasPhone.CheckedChanged += IsSaveOnlyHasPhone_CheckedChanged;
+            FilterPhoneInitial.TextChanged += FilterPhoneInitial_TextChanged;
+            foreach (var box in new[] { Username, Password, IntervalListMin, IntervalListMax, IntervalNextPageMin,
+                IntervalNextPageMax, IntervalDetailMin, IntervalDetailMax, FilterUrls })
+                box.TextChanged += Cfg_TextChanged;
+        }
+
+        private static T Put<T>(Control parent, T control, int x, int y, int width = 100) where T : Control
+        {
+            control.SetBounds(x, y, width, 23);
+            parent.Controls.Add(control);
+            return control;
+        }
+
 
         public FrmEvdaVanSetting(AppSession session)
         {
@@ -88,6 +146,30 @@ namespace Obsalin
         private void FilterPhoneInitial_TextChanged(object sender, EventArgs e)
         {
             if (SdhInit) SetFilterPhoneInitial();
+        }
+
+        /// <summary>
+        /// Once loaded, an edit goes into the session's settings; an interval only when it is a whole number.
+        /// </summary>
+        private void Cfg_TextChanged(object sender, EventArgs e)
+        {
+            if (!SdhInit) return;
+            var cfg = Session.Cfg;
+            cfg.Username = Username.Text;
+            cfg.Password = Password.Text == "" ? "" : Password.Text.EncryptRSA("obsalin".SERT(1825519865));
+            cfg.FilterUrls = FilterUrls.Text;
+            cfg.IntervalListMin = ToInt(IntervalListMin, cfg.IntervalListMin);
+            cfg.IntervalListMax = ToInt(IntervalListMax, cfg.IntervalListMax);
+            cfg.IntervalNextPageMin = ToInt(IntervalNextPageMin, cfg.IntervalNextPageMin);
+            cfg.IntervalNextPageMax = ToInt(IntervalNextPageMax, cfg.IntervalNextPageMax);
+            cfg.IntervalDetailMin = ToInt(IntervalDetailMin, cfg.IntervalDetailMin);
+            cfg.IntervalDetailMax = ToInt(IntervalDetailMax, cfg.IntervalDetailMax);
+        }
+
+        private static int ToInt(UITextBox box, int old)
+        {
+            int value;
+            return int.TryParse(box.Text, out value) ? value : old;
         }
 
 

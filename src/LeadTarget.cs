@@ -1,0 +1,7 @@
+namespace Obsalin
+{
+    public class LeadTarget
+    {
+        public string Id { get; set; }
+    }
+}
