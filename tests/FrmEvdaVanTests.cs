@@ -14,13 +14,14 @@ using Xunit;
 public class FrmEvdaVanTests : IDisposable
 {
     const string Key = "obsalin";
-    readonly Process site = Process.Start(new ProcessStartInfo("/usr/bin/python3", "../../../../stubs/evdavan_site.py 8751") { UseShellExecute = false });
+    readonly Process site;
 
     public FrmEvdaVanTests()
     {
         SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         File.Delete(Program.DataFile("EvdaVan", true));
         File.Delete(Program.DataFile("EvdaVan", false));
+        site = Process.Start(new ProcessStartInfo("/usr/bin/python3", "../../../../stubs/evdavan_site.py 8751") { UseShellExecute = false });
         Until(() => { try { new TcpClient("127.0.0.1", 8751).Close(); return true; } catch (SocketException) { return false; } });
     }
 
