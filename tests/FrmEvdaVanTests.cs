@@ -116,6 +116,7 @@ public class FrmEvdaVanTests : IDisposable
         var session = Get<AppSession>(form, "Session");
         Assert.Same(leads, session.Results);
         Assert.Equal(1, session.JmlIgnored);
+        Assert.Equal(DateTimeKind.Utc, session.LastUpdate.Kind);
         Assert.Equal(3, Get<ProgressBar>(form, "Progres").Value);
         Assert.True(File.Exists(Program.DataFile("EvdaVan", false)));
         Assert.True(Get<Button>(form, "BtnExportToExcel").Visible);
