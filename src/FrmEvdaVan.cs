@@ -130,7 +130,7 @@ namespace Obsalin
 				{
 					AddLog(ex);
 				}
-				ReduceProgressValue();
+				IncreaseProgressValue();
 			}
 			ResetUiAfterRun();
 		}
@@ -212,9 +212,9 @@ namespace Obsalin
 			Session.LastUpdate = DateTime.UtcNow;
 			SaveSession(false);
 		}
-		private void ReduceProgressValue()
+		private void IncreaseProgressValue()
 		{
-			Progres.Value = (Progres.Value+1);
+			Progres.Value++;
 		}
 		#endregion
 	}
