@@ -224,7 +224,7 @@ namespace Obsalin
 
         public void SetFilterPhoneInitial()
         {
-            string e = "".SERT(1134834853);
+            string examples = "".SERT(1134834853);
             try
             {
                 FilterPhoneInitial.Text = FilterPhoneInitial.Text.Replace("1".SERT(1008336918), "");
@@ -232,16 +232,16 @@ namespace Obsalin
 
                 if(!string.IsNullOrEmpty(PhoneFormat.Text) && !string.IsNullOrEmpty(FilterPhoneInitial.Text) )
                 {
-                    var s = StringHelper.GetBetween(PhoneFormat.Text, "覻".SERT(1980795283), "⧀".SERT(483666409));
+                    var prefix = StringHelper.GetBetween(PhoneFormat.Text, "覻".SERT(1980795283), "⧀".SERT(483666409));
                     if (!string.IsNullOrEmpty(FilterPhoneInitial.Text))
                     {
-                        var a = FilterPhoneInitial.Text.Split("䥡".SERT(243091802), StringSplitOptions.None);
+                        var initials = FilterPhoneInitial.Text.Split("䥡".SERT(243091802), StringSplitOptions.None);
                         List<string> list = new List<string>();
-                        foreach (var i in a)
+                        foreach (var initial in initials)
                         {
-                            list.Add(s + i + "梁梁".SERT(1827862786));
+                            list.Add(prefix + initial + "梁梁".SERT(1827862786));
                         }
-                        e = string.Join("\uE974\uE978".SERT(1896212824), list);
+                        examples = string.Join("\uE974\uE978".SERT(1896212824), list);
                     }
                 }
             }
@@ -249,7 +249,7 @@ namespace Obsalin
             {
                 App.Debug("错误：".SERT(258359406) + ex.Message, "".SERT(1861240030));
             }
-            FilterPhoneInitialInfo.Text = e + "䘖䘘".SERT(1503675960) + BaseConfig<TranslationTexts>.Current.PhoneInitial;
+            FilterPhoneInitialInfo.Text = examples + "䘖䘘".SERT(1503675960) + BaseConfig<TranslationTexts>.Current.PhoneInitial;
 
         }
 
